@@ -41,7 +41,7 @@ public class PlayerTrackingMissile : MonoBehaviour
 		}
 	}
 
-	public void OnHealthChanged(int aCurrentHealth)
+	public void HealthChanged(int aCurrentHealth)
 	{
 		if (aCurrentHealth <= 0) {
 			Explode();

@@ -1,0 +1,10 @@
+public enum AnchorPoint
+{
+	BottomLeft,
+	Center,
+	BottomRight,
+	TopLeft,
+	TopRight,
+	BottomCenter,
+	TopCenter
+}

@@ -1,0 +1,8 @@
+public enum GrabState
+{
+	Idle,
+	MovingToGrabber,
+	Grabbed,
+	Thrown,
+	Exploded
+}
