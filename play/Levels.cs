@@ -15,7 +15,7 @@ public static class Levels
 	static void Mainmenu()
 	{
 		Make(null, 0, 0, -10).AddComponent<Camera>();
-		Text(null, "tentacles. click to dive, escape to quit.");
+		Text(null, "click to dive, escape to quit.");
 		GameObject menu = Make(null, 0, 0, 0);
 		menu.AddComponent<BestTimeDisplay>().timeDisp = Text(null, null);
 		menu.AddComponent<LoadLevelOnMouseDown>();
@@ -72,7 +72,7 @@ public static class Levels
 		enemy.AddComponent<Objective>();
 		ObjectiveManager objectives = Make(null, 0, 0, 0).AddComponent<ObjectiveManager>();
 		objectives.waves = new ObjectiveWave[] {
-			Wave(objectives.transform, "wave 1", enemy, new Vector3(0, 85.5f, 10), new Vector3(6, 85.5f, 8)),
+			Wave(objectives.transform, "wave 1", enemy, new Vector3(0, 85.5f, 10), new Vector3(6, 85.5f, 9)),
 			Wave(objectives.transform, "wave 2", enemy, new Vector3(-6, 85.5f, 10))
 		};
 

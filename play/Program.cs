@@ -13,32 +13,37 @@ public static class Program
 		Loop.Load("Mainmenu");
 		string shown = null;
 		for (string line; !Loop.Quit && (line = Console.ReadLine()) != null;) {
-			// "N items" runs N frames; items are "Name=value" axes and held names, by commas.
-			int frames = 1;
-			string[] parts = line.Split(' ', 2);
-			if (int.TryParse(parts[0], out frames)) {
-				line = parts.Length > 1 ? parts[1] : string.Empty;
-			} else {
-				frames = 1;
-			}
-			Input.held.Clear();
-			Input.axes.Clear();
-			foreach (string item in line.Split(',')) {
-				string[] pair = item.Split('=');
-				if (pair.Length == 2) {
-					Input.axes[pair[0].Trim()] = float.Parse(pair[1], CultureInfo.InvariantCulture);
-				} else if (item.Trim() != string.Empty) {
-					Input.held.Add(item.Trim());
-				}
-			}
-			for (int i = 0; i < frames && !Loop.Quit; ++i) {
-				Loop.Frame();
-			}
+			Step(line);
 			string screen = OnScreen();
 			if (!Loop.Quit && screen != shown) {
 				Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "t={0:0.00} ", Time.time) + screen);
 				shown = screen;
 			}
+		}
+	}
+
+	// "N items" runs N frames; items are "Name=value" axes and held names, separated by commas.
+	public static void Step(string aLine)
+	{
+		int frames = 1;
+		string[] parts = aLine.Split(' ', 2);
+		if (int.TryParse(parts[0], out frames)) {
+			aLine = parts.Length > 1 ? parts[1] : string.Empty;
+		} else {
+			frames = 1;
+		}
+		Input.held.Clear();
+		Input.axes.Clear();
+		foreach (string item in aLine.Split(',')) {
+			string[] pair = item.Split('=');
+			if (pair.Length == 2) {
+				Input.axes[pair[0].Trim()] = float.Parse(pair[1], CultureInfo.InvariantCulture);
+			} else if (item.Trim() != string.Empty) {
+				Input.held.Add(item.Trim());
+			}
+		}
+		for (int i = 0; i < frames && !Loop.Quit; ++i) {
+			Loop.Frame();
 		}
 	}
 
