@@ -128,6 +128,8 @@ public class GameTests
 		Program.Step("30 View Nearest Objective");
 		Program.Step("View Nearest Objective, Bottom Left Tentacle");
 		Assert.Equal(11, enemies[0].gameObject.layer);
+		Vector3 toTarget = (enemies[1].transform.position - enemies[0].transform.position).normalized;
+		Assert.True(Vector3.Distance(toTarget, enemies[0].rigidbody.velocity.normalized) < 0.001f);
 		Program.Step("10");
 		Assert.Equal(0, enemies[1].GetComponent<HealthHandler>().Health());
 		Program.Step("20");

@@ -12,7 +12,7 @@ namespace UnityEngine.SceneManagement {
 	/// What the start drives: the levels' builders, the scene's objects and one frame at a time.
 	/// </summary>
 	public static class Loop {
-		public static List<GameObject> Objects = new List<GameObject>();
+		internal static List<GameObject> Objects = new List<GameObject>();
 		public static Dictionary<string, Action> Levels = new Dictionary<string, Action>();
 		public static bool Quit;
 		internal static string pendingLevel;

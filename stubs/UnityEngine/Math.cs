@@ -37,7 +37,7 @@ namespace UnityEngine {
 		public static Quaternion identity { get { return new Quaternion(N.Quaternion.Identity); } }
 
 		// Turns z degrees about z, then x about x, then y about y.
-		public static Quaternion Euler(Vector3 aAngles) {
+		internal static Quaternion Euler(Vector3 aAngles) {
 			return new Quaternion(N.Quaternion.CreateFromYawPitchRoll(aAngles.y * Mathf.Deg2Rad, aAngles.x * Mathf.Deg2Rad, aAngles.z * Mathf.Deg2Rad));
 		}
 
@@ -58,7 +58,7 @@ namespace UnityEngine {
 		}
 
 		public static Quaternion Lerp(Quaternion aA, Quaternion aB, float aT) { return new Quaternion(N.Quaternion.Lerp(aA.q, aB.q, Mathf.Clamp(aT, 0, 1))); }
-		public static Quaternion Inverse(Quaternion aQ) { return new Quaternion(N.Quaternion.Inverse(aQ.q)); }
+		internal static Quaternion Inverse(Quaternion aQ) { return new Quaternion(N.Quaternion.Inverse(aQ.q)); }
 
 		public static Quaternion operator *(Quaternion aA, Quaternion aB) { return new Quaternion(aA.q * aB.q); }
 		public static Vector3 operator *(Quaternion aQ, Vector3 aV) { return N.Vector3.Transform(aV, aQ.q); }

@@ -85,7 +85,7 @@ namespace UnityEngine {
 
 	public class GameObject : Object {
 		public int layer;
-		public bool activeSelf = true;
+		internal bool activeSelf = true;
 		public readonly Transform transform;
 		internal bool destroyed;
 		internal List<Component> components = new List<Component>();
@@ -97,7 +97,7 @@ namespace UnityEngine {
 
 		internal override bool Alive() { return !destroyed; }
 
-		public bool activeInHierarchy { get { return activeSelf && (!transform.parent || transform.parent.gameObject.activeInHierarchy); } }
+		internal bool activeInHierarchy { get { return activeSelf && (!transform.parent || transform.parent.gameObject.activeInHierarchy); } }
 
 		public void SetActive(bool aActive) { activeSelf = aActive; }
 
@@ -156,7 +156,7 @@ namespace UnityEngine {
 
 	public class Transform : Component, IEnumerable {
 		public Vector3 localPosition;
-		public Quaternion localRotation = Quaternion.identity;
+		internal Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = new Vector3(1, 1, 1);
 		Transform parentTransform;
 		internal List<Transform> children = new List<Transform>();
