@@ -25,7 +25,7 @@ public static class Program
 	// "N items" runs N frames; items are "Name=value" axes and held names, separated by commas.
 	public static void Step(string aLine)
 	{
-		int frames = 1;
+		int frames;
 		string[] parts = aLine.Split(' ', 2);
 		if (int.TryParse(parts[0], out frames)) {
 			aLine = parts.Length > 1 ? parts[1] : string.Empty;
