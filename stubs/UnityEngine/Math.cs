@@ -16,7 +16,7 @@ namespace UnityEngine {
 
 		public static float Distance(Vector3 aA, Vector3 aB) { return (aA - aB).magnitude; }
 		public static float Dot(Vector3 aA, Vector3 aB) { return aA.x * aB.x + aA.y * aB.y + aA.z * aB.z; }
-		public static Vector3 Scale(Vector3 aA, Vector3 aB) { return new Vector3(aA.x * aB.x, aA.y * aB.y, aA.z * aB.z); }
+		internal static Vector3 Scale(Vector3 aA, Vector3 aB) { return new Vector3(aA.x * aB.x, aA.y * aB.y, aA.z * aB.z); }
 		public static Vector3 Lerp(Vector3 aA, Vector3 aB, float aT) { return aA + (aB - aA) * Mathf.Clamp(aT, 0, 1); }
 
 		public static Vector3 operator +(Vector3 aA, Vector3 aB) { return new Vector3(aA.x + aB.x, aA.y + aB.y, aA.z + aB.z); }
@@ -82,7 +82,7 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
-		public const float Deg2Rad = MathF.PI / 180.0f;
+		internal const float Deg2Rad = MathF.PI / 180.0f;
 		public const float Rad2Deg = 180.0f / MathF.PI;
 
 		public static float Clamp(float aValue, float aMin, float aMax) { return Math.Clamp(aValue, aMin, aMax); }
