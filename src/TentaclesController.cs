@@ -26,7 +26,7 @@ public class TentaclesController : MonoBehaviour
             return;
         }
         // Nothing is highlighted or triggered while the player is dead.
-        RaycastHit[] hits = Physics.RaycastAll(lookTransform.position, lookTransform.transform.forward, maxGrabDist);
+        RaycastHit[] hits = Physics.RaycastAll(lookTransform.position, lookTransform.forward, maxGrabDist);
         // Reset every frame so a grabbable that left the view is not acted on. RaycastAll returns
         // hits in no guaranteed order, so the last grabbable in the array becomes the hovered one,
         // while every grabbable on the ray is highlighted.
@@ -73,23 +73,22 @@ public class TentaclesController : MonoBehaviour
         {
             if (tentacle.HasGrabbable())
             {
-                // This is a target point, not a direction: with no enemy on the ray, the throw
-                // aims 100 units straight ahead.
-                Vector3 throwDir = lookTransform.position + lookTransform.forward * 100;
-                RaycastHit[] hits2 = Physics.RaycastAll(lookTransform.position, lookTransform.transform.forward, 100f);
+                // With no enemy on the ray, the throw aims 100 units straight ahead.
+                Vector3 throwTarget = lookTransform.position + lookTransform.forward * 100;
+                RaycastHit[] throwHits = Physics.RaycastAll(lookTransform.position, lookTransform.forward, 100f);
                 // Starts above the 100-unit ray length, so the first live enemy hit always
                 // qualifies.
-                float minDistTentacleToEnemy = 5000f;
-                foreach(RaycastHit hit in hits2)
+                float minDistToEnemy = 5000f;
+                foreach(RaycastHit hit in throwHits)
                 {
-                    HealthHandler health = hit.collider.GetComponent<HealthHandler>();
-                    if(health && health.team == Team.Enemy && health.Health() > 0 && Vector3.Distance(lookTransform.position, health.transform.position) < minDistTentacleToEnemy)
+                    HealthHandler handler = hit.collider.GetComponent<HealthHandler>();
+                    if(handler && handler.team == Team.Enemy && handler.Health() > 0 && Vector3.Distance(lookTransform.position, handler.transform.position) < minDistToEnemy)
                     {
-                        throwDir = health.transform.position;
-                        minDistTentacleToEnemy = Vector3.Distance(lookTransform.position, health.transform.position);
+                        throwTarget = handler.transform.position;
+                        minDistToEnemy = Vector3.Distance(lookTransform.position, handler.transform.position);
                     }
                 }
-                tentacle.ThrowTowardPos(throwDir);
+                tentacle.ThrowTowardPos(throwTarget);
             }
             else if (hoveredGrabbable)
             {
