@@ -117,7 +117,6 @@ public class Grabbable : MonoBehaviour
 	{
 		// Sent before the state changes, so a missile can stop its motion and trail first.
 		SendMessage("WillBeGrabbed", SendMessageOptions.DontRequireReceiver);
-        stateChangeTime = Time.time;
 		grabbingTransform = aTransform;
 		state = GrabState.MovingToGrabber;
 		stateChangeTime = Time.time;
