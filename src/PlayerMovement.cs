@@ -26,23 +26,23 @@ public class PlayerMovement : MonoBehaviour
 		}
 
 		float xMove = Input.GetAxisRaw("Horizontal");
-		float yMove = Input.GetAxisRaw("Vertical");
-		float zMove = 0.0f;
+		float zMove = Input.GetAxisRaw("Vertical");
+		float yMove = 0.0f;
 		if (Input.GetButton("Swim Up")) {
-			zMove = 1.0f;
+			yMove = 1.0f;
 		} else if (Input.GetButton("Swim Down")) {
-			zMove = -1.0f;
+			yMove = -1.0f;
 		}
 
-		Vector3 moveVector = new Vector3(xMove, 0, yMove);
+		Vector3 moveVector = new Vector3(xMove, 0, zMove);
 		// Normalised so diagonal input is no faster, then turned to follow the look direction.
 		moveVector = moveVector.normalized;
 		moveVector = lookTransform.TransformDirection(moveVector);
 		inputMoveDir = moveVector;
 		// Up or down replaces the vertical part, so the vector can be longer than 1, e.g. level
 		// forward plus up gives about 1.41.
-		if (zMove != 0.0f) {
-			inputMoveDir.y = zMove;
+		if (yMove != 0.0f) {
+			inputMoveDir.y = yMove;
 		}
 
 		float speed = moveSpeed;
